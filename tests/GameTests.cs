@@ -115,24 +115,24 @@ public class GameTests {
 		traffic.playerDistance = 10;
 		traffic.carMesh = new[] { Thing("Sedan", Types.TypeEntity.Cars, 0, 0), Thing("Truck", Types.TypeEntity.Cars, 0, 0) }
 			.Select(car => { Engine.Prefab(car.gameObject); return car.transform; }).ToArray();
-		// A step draws no lane one time in five.
-		for (int i = 0; i < 50 && GameObject.Find("car1") == null; i++) Engine.Step();
-		var car = GameObject.Find("car1").GetComponent<Types>();
 		var lanes = new[] { game.SlotPosition1, game.SlotPosition2, game.SlotPosition3, game.SlotPosition4 };
 		var meshes = new Func<Transform>[] { () => game.SlotMesh1, () => game.SlotMesh2, () => game.SlotMesh3, () => game.SlotMesh4 };
-		int lane = Array.FindIndex(lanes, l => l.position.x == car.transform.position.x) + 1;
-		Assert.Equal(lane, car.carSlot);
-		Assert.NotNull(meshes[lane - 1]());
-		Assert.Equal(0, car.transform.position.y);
-		Assert.Equal(player.transform.position.z + 50, car.transform.position.z);
-		while (player.transform.position.z <= car.transform.position.z + 10) {
-			Assert.Null(GameObject.Find("car2"));
-			Engine.Step();
+		// Enough cars for each lane to come up; a step draws no lane one time in five.
+		for (int n = 1; n <= 30; n++) {
+			for (int i = 0; i < 50 && GameObject.Find("car" + n) == null; i++) Engine.Step();
+			var car = GameObject.Find("car" + n).GetComponent<Types>();
+			int lane = Array.FindIndex(lanes, l => l.position.x == car.transform.position.x) + 1;
+			Assert.Equal(lane, car.carSlot);
+			Assert.NotNull(meshes[lane - 1]());
+			Assert.Equal(0, car.transform.position.y);
+			Assert.Equal(player.transform.position.z + 50, car.transform.position.z);
+			while (player.transform.position.z <= car.transform.position.z + 10) {
+				Assert.Null(GameObject.Find("car" + (n + 1)));
+				Engine.Step();
+			}
+			Assert.Null(GameObject.Find("car" + n));
+			Assert.Null(meshes[lane - 1]());
 		}
-		Assert.Null(GameObject.Find("car1"));
-		Assert.Null(meshes[lane - 1]());
-		Steps(50);
-		Assert.NotNull(GameObject.Find("car2"));
 	}
 
 	[Fact]

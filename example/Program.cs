@@ -47,12 +47,11 @@ static class Program {
 
 		var labels = new[] { "Distance", "Timer", "Speed" }.Select(name => {
 			var o = new GameObject(name);
-			o.AddComponent<UILabel>();
 			var stats = o.AddComponent<UIStats>();
 			stats.isDistance = name == "Distance";
 			stats.isTimer = name == "Timer";
 			stats.isSpeed = name == "Speed";
-			return o.GetComponent<UILabel>();
+			return o.AddComponent<UILabel>();
 		}).ToArray();
 
 		// After a crash the run goes on for two seconds, to show that everything stands still.

@@ -119,15 +119,15 @@ namespace UnityEngine {
 
 		// One frame of one fixed step: Start where not yet sent, FixedUpdate, triggers, Update.
 		public static void Step() {
-			foreach (var b in Behaviours(objects.ToList()).Where(started.Add)) Send(b, "Start");
-			foreach (var b in Behaviours(objects.ToList())) Send(b, "FixedUpdate");
+			foreach (var b in Behaviours(objects).Where(started.Add)) Send(b, "Start");
+			foreach (var b in Behaviours(objects)) Send(b, "FixedUpdate");
 			var colliders = objects.Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToList();
 			foreach (var a in colliders) foreach (var c in colliders.Where(c => c != a)) {
 				Vector3 p = a.transform.position, q = c.transform.position;
 				if (Math.Abs(p.x - q.x) >= 1 || Math.Abs(p.y - q.y) >= 1 || Math.Abs(p.z - q.z) >= 1) touching.Remove((a, c));
 				else if (touching.Add((a, c))) foreach (var b in Behaviours(new[] { a.gameObject })) Send(b, "OnTriggerEnter", c);
 			}
-			foreach (var b in Behaviours(objects.ToList())) Send(b, "Update");
+			foreach (var b in Behaviours(objects)) Send(b, "Update");
 		}
 		static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> owners) {
 			return owners.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();

@@ -27,11 +27,14 @@ public class Types : MonoBehaviour {
 	
 	//for rotate object that dosen't spin
 	int rotateValue;
+	//angles the object starts with; the spin and the turn are added to them
+	Vector3 startAngles;
 	
 	// Use this for initialization
 	void Start () {
 	player = (Player)GameObject.FindObjectOfType(typeof(Player));
 	gameManager = (GameManager)GameObject.FindObjectOfType(typeof(GameManager));
+	startAngles = transform.rotation.eulerAngles;
 	
 	//cars color
 	  if(canCarRandomChangeColor)
@@ -85,14 +88,14 @@ public class Types : MonoBehaviour {
 		if(rotateValue==360){
 			rotateValue = 0;	
 		}	
-		transform.rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y + rotateValue, transform.rotation.z);
+		transform.rotation = Quaternion.Euler(startAngles.x, startAngles.y + rotateValue, startAngles.z);
 	}
 	
 	void CarRotate(){
 		switch(carSlot){
 		 // Lanes 3 and 4 turn the car 180 degrees.
-		 case 3: transform.rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y-180, transform.rotation.z); break;
-		 case 4: transform.rotation = Quaternion.Euler(transform.rotation.x, transform.rotation.y-180, transform.rotation.z); break;
+		 case 3: transform.rotation = Quaternion.Euler(startAngles.x, startAngles.y-180, startAngles.z); break;
+		 case 4: transform.rotation = Quaternion.Euler(startAngles.x, startAngles.y-180, startAngles.z); break;
 		} 
 	}	
 	

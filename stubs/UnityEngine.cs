@@ -84,6 +84,13 @@ namespace UnityEngine {
 			return new Quaternion { x = (float)(cy * sx * cz + sy * cx * sz), y = (float)(sy * cx * cz - cy * sx * sz),
 				z = (float)(cy * cx * sz - sy * sx * cz), w = (float)(cy * cx * cz + sy * sx * sz) };
 		}
+		// The angles that Euler takes back to this rotation.
+		public Vector3 eulerAngles { get {
+			double d = 180 / Math.PI;
+			return new Vector3((float)(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1)) * d),
+				(float)(Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * d),
+				(float)(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * d));
+		} }
 	}
 	public struct Color {
 		public float r, g, b, a;

@@ -91,19 +91,26 @@ public class GameTests {
 		Assert.Equal(new Color(1, 1, 1, 1), plain.carMaterial.color);
 	}
 
+	// The same rotation: the dot product of two unit quaternions is ±1 only then.
+	static void Same(Quaternion a, Quaternion b) {
+		Assert.InRange(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 0.99999f, 1.00001f);
+	}
+
 	[Fact]
 	public void CoinsSpinAndCarsInLanesThreeAndFourTurn() {
 		var coin = Thing("Coin", Types.TypeEntity.Coins, 10, 0);
+		coin.transform.rotation = Quaternion.Euler(20, 0, 0);
 		var turned = Thing("Turned", Types.TypeEntity.Cars, 20, 0);
 		turned.carSlot = 3;
+		turned.transform.rotation = Quaternion.Euler(10, 30, 0);
 		var straight = Thing("Straight", Types.TypeEntity.Cars, 30, 0);
 		straight.carSlot = 1;
 		Steps(2);
-		var spin = coin.transform.rotation;
+		Same(Quaternion.Euler(20, 2, 0), coin.transform.rotation);
+		Same(Quaternion.Euler(10, -150, 0), turned.transform.rotation);
 		Steps(1);
-		Assert.NotEqual(0, spin.y);
-		Assert.NotEqual(spin, coin.transform.rotation);
-		Assert.True(Math.Abs(turned.transform.rotation.y) > 0.99f);
+		Same(Quaternion.Euler(20, 3, 0), coin.transform.rotation);
+		Same(Quaternion.Euler(10, -150, 0), turned.transform.rotation);
 		Assert.Equal(Quaternion.Euler(0, 0, 0), straight.transform.rotation);
 	}
 

@@ -61,7 +61,7 @@ public class Types : MonoBehaviour {
 						// right after.
 						player.gameObject.AddComponent<AudioSource>();
 					}
-			    player.GetComponent<AudioSource>().audio.PlayOneShot(sound);
+			    player.GetComponent<AudioSource>().PlayOneShot(sound);
 				}
 				Destroy(gameObject);
 		}
@@ -74,7 +74,7 @@ public class Types : MonoBehaviour {
 					{
 						player.gameObject.AddComponent<AudioSource>();
 					}
-				  player.GetComponent<AudioSource>().audio.PlayOneShot(sound);
+				  player.GetComponent<AudioSource>().PlayOneShot(sound);
 				}
 				// addScore(0) adds nothing. The run ends through this flag.
 				player.isAlive = false;

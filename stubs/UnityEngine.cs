@@ -48,7 +48,6 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		internal Component CopyTo(GameObject owner) {
 			var c = (Component)MemberwiseClone();

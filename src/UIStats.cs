@@ -35,7 +35,6 @@ public class UIStats : MonoBehaviour {
 	    //timer
 		if(isTimer){		
 		 UILabel uMeter = gameObject.GetComponent<UILabel>();
-		 float pScore = playergameManager.playerScore;
 		 uMeter.text = playergameManager.sHour.ToString()+":"+playergameManager.sMin.ToString()+":"+playergameManager.sSec.ToString();
 	  }
 	  
